@@ -451,6 +451,7 @@ namespace MensajeAlumno
             this.textBoxEspera.TabStop = false;
             this.textBoxEspera.Text = "Enviando el mensaje \r\nal correos del Alumno.";
             this.textBoxEspera.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.textBoxEspera.Enter += new System.EventHandler(this.textBoxEspera_Enter);
             // 
             // pictureBox2
             // 

@@ -467,26 +467,23 @@ namespace MensajeAlumno
         private string[] parteMensage(string mensaje, int tama)
         {
             string frase = "";
-            string mensajes = "";
+            List<string> mensajes = new List<string>();
             for (int i = 0, j = 0; i < mensaje.Length; i++, j++)
             {
                 if (j == tama)
                 {
                     j = 0;
-                    mensajes += frase + "~";
+                    mensajes.Add(frase);
                     frase = "";
                 }
                 frase += mensaje[i].ToString();
             }
             if (frase != "")
             {
-                mensajes += frase + "~";            
+                mensajes.Add(frase);
             }
 
-            // Pieces are joined with '~' and then split again. This means a '~' typed in the
-            // message also ends up as a cut point, and a '~' at either end is trimmed.
-            mensajes = mensajes.Trim('~');
-            return mensajes.Split('~');
+            return mensajes.ToArray();
         }
 
         private void buttonENVIAR_Click(object sender, EventArgs e)
