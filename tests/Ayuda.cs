@@ -6,6 +6,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -136,6 +138,14 @@ namespace MensajeAlumno.Tests
         {
             string nuevos = Path.Combine(Environment.GetEnvironmentVariable("CORREO_DIR"), "new");
             return Directory.Exists(nuevos) ? Directory.GetFiles(nuevos) : new string[0];
+        }
+
+        // The one mail in the mailbox, with its encoded words and base64 parts decoded.
+        public static string Correo()
+        {
+            string correo = File.ReadAllText(Correos().Single());
+            correo = Regex.Replace(correo, @"=\?utf-8\?Q\?(.*?)\?=", m => Uri.UnescapeDataString(m.Groups[1].Value.Replace('=', '%')));
+            return Regex.Replace(correo, @"(base64\n(?:[\w-]+:.*\n)*\n)([A-Za-z0-9+/=\n]+)", m => m.Groups[1].Value + Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[2].Value)));
         }
     }
 }
