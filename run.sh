@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 modo=${1:-test}
 
 faltan=""
-for paquete in mono-complete xvfb xauth libgdiplus python3-aiosmtpd; do
+for paquete in mono-complete xvfb xauth libgdiplus fonts-liberation python3-aiosmtpd; do
   dpkg -s "$paquete" >/dev/null 2>&1 || faltan="$faltan $paquete"
 done
 if [ -n "$faltan" ]; then

@@ -73,7 +73,7 @@ namespace ConversacionAvisos_VerArchivos
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FormVerArchivos";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Archivos del Alumno";
             this.Load += new System.EventHandler(this.FormVerArchivos_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewArchivos)).EndInit();
