@@ -62,7 +62,7 @@ namespace MensajeAlumno.Tests
             FormMensajeAlumno f = Envia(Ayuda.Abre("usuario1", "", ""), texto);
             Ayuda.Espera(() => f.IsDisposed);
 
-            DataTable partes = Ayuda.Sql("SELECT id_mensaje, fecha_hora, txt_mensaje FROM ConversacionAvisos WHERE id_origen = 'usuario1' ORDER BY fecha_hora");
+            DataTable partes = Ayuda.Sql("SELECT id_mensaje, fecha_hora, txt_mensaje FROM ConversacionAvisos WHERE id_origen = @p0 ORDER BY fecha_hora", "usuario1");
             Assert.Equal(3, partes.Rows.Count);
             Assert.Equal(texto, string.Concat(partes.Rows[0][2], partes.Rows[1][2], partes.Rows[2][2]));
             Assert.Equal("6,7,8", string.Join(",", partes.Rows[0][0], partes.Rows[1][0], partes.Rows[2][0]));
