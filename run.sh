@@ -14,7 +14,6 @@ if [ -n "$faltan" ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $faltan >/dev/null
 fi
-dotnet build tests/MensajeAlumno.Tests.csproj -nologo -v q
 dotnet build example/Example.csproj -nologo -v q
 
 tmp=$(mktemp -d)
@@ -40,6 +39,7 @@ if [ "$modo" = start ]; then
   $pantalla mono example/bin/Debug/net48/Ejemplo.exe "$@"
   echo "The mail that was sent is in the Maildir $tmp/correo"
 else
+  dotnet build tests/MensajeAlumno.Tests.csproj -nologo -v q
   servidores 14331 2526 tests/datos.sql
   runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net462/xunit.console.exe"
   estado=0
