@@ -19,7 +19,9 @@ namespace Ejemplo
             }
             string cadena_conexion = ConfigurationManager.ConnectionStrings["MensajeAlumno"].ConnectionString;
             Application.EnableVisualStyles();
-            Application.Run(new FormMensajeAlumno(cadena_conexion, args[0], args[1], args[2], args[3], args[4], args[5], args[6], args[7]));
+            FormMensajeAlumno f = new FormMensajeAlumno(cadena_conexion, args[0], args[1], args[2], args[3], args[4], args[5], args[6], args[7]);
+            f.ShowDialog();
+            f.Dispose();
         }
     }
 }
