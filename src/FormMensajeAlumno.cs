@@ -488,6 +488,12 @@ namespace MensajeAlumno
 
         private void buttonENVIAR_Click(object sender, EventArgs e)
         {
+            // The server's now is read again, so the message is shown, saved and mailed with the
+            // time it is sent rather than the time the form opened.
+            DataTable consulta_ahora = new DataTable();
+            consultaDatos(ref consulta_ahora, "SELECT GETDATE() AS actual");
+            AHORA = DateTime.Parse(consulta_ahora.Rows[0]["actual"].ToString());
+
             // Escribir el mensaje en el datagridview
             if (InsertarMensajeEnDGV())
             {
@@ -781,8 +787,10 @@ namespace MensajeAlumno
                     
                     RectangleF TEXT_SCADA = new RectangleF(anchoAcutal, ALTURA_ACTUAL, SIZE_mensaje.Width, SIZE_mensaje.Height);        
                     // The corner nearest the sender is left square, which draws the bubble's tail.
-                    g.FillPath(BRUSH_COLOR, rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true));
-                    g.DrawPath(Pens.DarkGray, rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true));
+                    using (GraphicsPath RELLENO = rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
+                        g.FillPath(BRUSH_COLOR, RELLENO);
+                    using (GraphicsPath BORDE = rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
+                        g.DrawPath(Pens.DarkGray, BORDE);
 
                     RectangleF MSJ_AREA = new RectangleF(anchoAcutal + 7, ALTURA_ACTUAL + 7, SIZE_mensaje.Width - 14, SIZE_mensaje.Height - 7);
                     StringFormat STR_FORMAT2 = new StringFormat(StringFormat.GenericTypographic);
@@ -791,6 +799,8 @@ namespace MensajeAlumno
 
                     g.DrawString(texto, FUENTE_FECHA, Brushes.Gray, MSJ_AREA, STR_FORMAT2);
                     g.DrawString(texto_al_reves, FUENTE_MENSAJE, TEXT_COLOR, MSJ_AREA, STR_FORMAT);
+                    BRUSH_COLOR.Dispose();
+                    STR_FORMAT2.Dispose();
                     
                     ALTURA_ACTUAL += SIZE_mensaje.Height + 10;                    
                 }
@@ -826,7 +836,8 @@ namespace MensajeAlumno
         private SizeF calculaTamaRectangulo(string mensaje)
         {
             SizeF SIZE_texto = new SizeF();
-            using (Graphics GG = Graphics.FromImage(new Bitmap(1, 1)))
+            using (Bitmap BMP = new Bitmap(1, 1))
+            using (Graphics GG = Graphics.FromImage(BMP))
             {
                 SIZE_texto = GG.MeasureString(mensaje, FUENTE_MENSAJE);
             }
@@ -956,25 +967,27 @@ namespace MensajeAlumno
 
         private void consultaDatos(ref DataTable consulta, string txt_consulta, params SqlParameter[] parametros)
         {
-            SqlConnection cnn = new SqlConnection(CADENA_CONEXION);
-            SqlCommand cmd = new SqlCommand(txt_consulta, cnn);
-            foreach (SqlParameter parametro in parametros)
+            using (SqlConnection cnn = new SqlConnection(CADENA_CONEXION))
+            using (SqlCommand cmd = new SqlCommand(txt_consulta, cnn))
             {
-                // A null parameter value is sent as an empty string, so a missing key matches ""
-                // rather than being passed as null.
-                if (parametro.Value == null)
-                    parametro.Value = "";
-                cmd.Parameters.Add(parametro);
+                foreach (SqlParameter parametro in parametros)
+                {
+                    // A null parameter value is sent as an empty string, so a missing key matches ""
+                    // rather than being passed as null.
+                    if (parametro.Value == null)
+                        parametro.Value = "";
+                    cmd.Parameters.Add(parametro);
+                }
+
+                // An error in Open or Fill passes up to the caller; the using blocks still close
+                // the connection and the command.
+                cnn.Open();
+
+                SqlDataAdapter data = new SqlDataAdapter(cmd);
+                data.Fill(consulta);
+                cnn.Close();
+                data.Dispose();
             }
-
-            // Open, Fill and Close are not in a try, so an error leaves the connection to be
-            // collected later and passes the exception up to the caller.
-            cnn.Open();
-
-            SqlDataAdapter data = new SqlDataAdapter(cmd);
-            data.Fill(consulta);
-            cnn.Close();
-            data.Dispose();
         }
     }
 }
