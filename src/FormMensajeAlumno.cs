@@ -449,6 +449,12 @@ namespace MensajeAlumno
 
             if (MENSAJES_ENVIADOS != "")
             {
+                // The server's now is read again, so the message is shown, saved and mailed
+                // with the time it is sent rather than the time the form opened.
+                DataTable consulta_ahora = new DataTable();
+                consultaDatos(ref consulta_ahora, "SELECT GETDATE() AS actual");
+                AHORA = DateTime.Parse(consulta_ahora.Rows[0]["actual"].ToString());
+
                 // Escribir en el datagridview y mostrar los mensajes enviados.
                 dataGridViewSIAE.Rows.Insert(0, 2);
                 dataGridViewSIAE.Rows[0].Cells[0].Value = AHORA.ToString();
@@ -488,12 +494,6 @@ namespace MensajeAlumno
 
         private void buttonENVIAR_Click(object sender, EventArgs e)
         {
-            // The server's now is read again, so the message is shown, saved and mailed with the
-            // time it is sent rather than the time the form opened.
-            DataTable consulta_ahora = new DataTable();
-            consultaDatos(ref consulta_ahora, "SELECT GETDATE() AS actual");
-            AHORA = DateTime.Parse(consulta_ahora.Rows[0]["actual"].ToString());
-
             // Escribir el mensaje en el datagridview
             if (InsertarMensajeEnDGV())
             {
