@@ -787,10 +787,11 @@ namespace MensajeAlumno
                     
                     RectangleF TEXT_SCADA = new RectangleF(anchoAcutal, ALTURA_ACTUAL, SIZE_mensaje.Width, SIZE_mensaje.Height);        
                     // The corner nearest the sender is left square, which draws the bubble's tail.
-                    using (GraphicsPath RELLENO = rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
-                        g.FillPath(BRUSH_COLOR, RELLENO);
-                    using (GraphicsPath BORDE = rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
-                        g.DrawPath(Pens.DarkGray, BORDE);
+                    using (GraphicsPath BURBUJA = rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
+                    {
+                        g.FillPath(BRUSH_COLOR, BURBUJA);
+                        g.DrawPath(Pens.DarkGray, BURBUJA);
+                    }
 
                     RectangleF MSJ_AREA = new RectangleF(anchoAcutal + 7, ALTURA_ACTUAL + 7, SIZE_mensaje.Width - 14, SIZE_mensaje.Height - 7);
                     StringFormat STR_FORMAT2 = new StringFormat(StringFormat.GenericTypographic);
