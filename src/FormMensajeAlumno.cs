@@ -367,7 +367,7 @@ namespace MensajeAlumno
             {
                 // The id goes through Int32, so an id above Int32.MaxValue throws here and is
                 // handled as -1.
-                ultimo_ID = (decimal)Convert.ToInt32(resultados.Rows[0]["ultimo_id"].ToString());
+                ultimo_ID = Convert.ToInt32(resultados.Rows[0]["ultimo_id"].ToString());
             }
             catch
             {
@@ -442,7 +442,7 @@ namespace MensajeAlumno
         private bool InsertarMensajeEnDGV()
         {
             // Quitarle espacios entre renglones al mensaje para que no aparezcan 10000 renglones cuando se agreguen LF y CR de más: COSA FEEEA
-            textBoxMensaje.Text = textBoxMensaje.Text.ToString().Trim(new char[] { ' ', '\r', '\n' });
+            textBoxMensaje.Text = textBoxMensaje.Text.Trim(new char[] { ' ', '\r', '\n' });
 
             // Copiar los mensajes ingresados
             MENSAJES_ENVIADOS = textBoxMensaje.Text.Replace("\r\n", "\n").Replace("\n", "\r\n");
@@ -782,12 +782,12 @@ namespace MensajeAlumno
                     // Staff bubbles are right-aligned so that they end at x = 668. Student bubbles
                     // start at x = 10.
                     anchoAcutal = (es_de_autoridad ? 668 - SIZE_mensaje.Width : 10);
-                    Brush TEXT_COLOR = (es_de_autoridad ? Brushes.Black : Brushes.Black); 
+                    Brush TEXT_COLOR = Brushes.Black;
                     SolidBrush BRUSH_COLOR = (es_de_autoridad ? new System.Drawing.SolidBrush(Color.FromArgb(224, 255, 196)) : new SolidBrush(Color.Snow));
                     
-                    RectangleF TEXT_SCADA = new RectangleF(anchoAcutal, ALTURA_ACTUAL, SIZE_mensaje.Width, SIZE_mensaje.Height);        
+                    RectangleF RECT_BURBUJA = new RectangleF(anchoAcutal, ALTURA_ACTUAL, SIZE_mensaje.Width, SIZE_mensaje.Height);        
                     // The corner nearest the sender is left square, which draws the bubble's tail.
-                    using (GraphicsPath BURBUJA = rectanguloRedondeado(TEXT_SCADA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
+                    using (GraphicsPath BURBUJA = rectanguloRedondeado(RECT_BURBUJA, 7, 7, es_de_autoridad, !es_de_autoridad, true, true))
                     {
                         g.FillPath(BRUSH_COLOR, BURBUJA);
                         g.DrawPath(Pens.DarkGray, BURBUJA);
@@ -877,7 +877,6 @@ namespace MensajeAlumno
             ConversacionAvisos_VerArchivos.FormVerArchivos f = new ConversacionAvisos_VerArchivos.FormVerArchivos(CADENA_CONEXION, CLAVE_UNICA, CLAVE_CARRERA);
             f.ShowDialog();
             f.Dispose();
-            f = null;
         }
         
         private void linkLabelDescargar_Enter(object sender, EventArgs e)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MensajeAlumno.Tests
 {
-    // Jobs 3, 4 and 6: the files on load, the student's files, and the attachment.
+    // The files on load, the student's files, and the attachment.
     public class ArchivosTests
     {
         static readonly byte[] DATOS = { 0, 1, 2, 255 };

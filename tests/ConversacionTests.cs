@@ -4,7 +4,7 @@ using Xunit;
 
 namespace MensajeAlumno.Tests
 {
-    // Jobs 1, 2 and 5: the conversation, the student's data and the characters left.
+    // The conversation, the student's data and the characters left.
     public class ConversacionTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MensajeAlumno.Tests
 {
-    // Jobs 7 and 8: send a message, or end the conversation without sending.
+    // Send a message, or end the conversation without sending.
     public class EnvioTests
     {
         static FormMensajeAlumno Envia(FormMensajeAlumno f, string texto)
